@@ -1,0 +1,6 @@
+namespace Agilent.Physics
+{
+    public interface IPhysicsParameters
+    {
+    }
+}

@@ -1,0 +1,6 @@
+using System;
+
+namespace Agilent.Physics
+{
+    public delegate void WaitForTriggerEventHandler(object sender, EventArgs e);
+}

@@ -1,0 +1,6 @@
+namespace Agilent.SAPhysics.CapturePlayback
+{
+    public interface ICapturePlaybackEventsAlgorithm
+    {
+    }
+}
