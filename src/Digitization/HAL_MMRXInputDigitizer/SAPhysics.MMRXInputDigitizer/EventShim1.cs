@@ -24,9 +24,7 @@ namespace Agilent.SAPhysics.MMRXInputDigitizer
 
         public void CompleteEventShim(object sender, object outputs)
         {
-            #region ICompleteEventArgs
             ICompleteEventArgs eventArgs = (ICompleteEventArgs)outputs;
-            #endregion
 
             if (RemotingServices.IsTransparentProxy(sender))
             {
