@@ -101,13 +101,13 @@ namespace Agilent.SAPhysics.MMRXInputDigitizer
             if (eventArgs.ChunkIndex == (eventArgs.ChunkCount - 1))
             {
                 int remaining = eventArgs.AcquisitionPoints - m_DestinationIndex;
-                Array.Copy(eventArgs.Data, 0, PhysicsResultShim1.m_OutputBuffersDouble[m_OutputBufferIndex], m_DestinationIndex, remaining);
+                Array.Copy(eventArgs.Data, 0, m_OutputBuffersDouble[m_OutputBufferIndex], m_DestinationIndex, remaining);
                 eventArgs.setData(m_OutputBuffersDouble[m_OutputBufferIndex]);
                 m_ReadyToSend = true;
             }
             else
             {
-                Array.Copy(eventArgs.Data, 0, PhysicsResultShim1.m_OutputBuffersDouble[m_OutputBufferIndex], m_DestinationIndex, eventArgs.Data.Length);
+                Array.Copy(eventArgs.Data, 0, m_OutputBuffersDouble[m_OutputBufferIndex], m_DestinationIndex, eventArgs.Data.Length);
                 m_DestinationIndex += eventArgs.Data.Length;
             }
         }
@@ -123,13 +123,13 @@ namespace Agilent.SAPhysics.MMRXInputDigitizer
             if (eventArgs.ChunkIndex == (eventArgs.ChunkCount - 1))
             {
                 int remaining = eventArgs.AcquisitionPoints - m_DestinationIndexFloat;
-                Array.Copy(eventArgs.DataFloat, 0, PhysicsResultShim1.m_OutputBuffersFloat[m_OutputBufferIndex], m_DestinationIndexFloat, remaining);
+                Array.Copy(eventArgs.DataFloat, 0, m_OutputBuffersFloat[m_OutputBufferIndex], m_DestinationIndexFloat, remaining);
                 eventArgs.setDataFloat(m_OutputBuffersFloat[m_OutputBufferIndex]);
                 m_ReadyToSend = true;
             }
             else
             {
-                Array.Copy(eventArgs.DataFloat, 0, PhysicsResultShim1.m_OutputBuffersFloat[m_OutputBufferIndex], m_DestinationIndexFloat, eventArgs.DataFloat.Length);
+                Array.Copy(eventArgs.DataFloat, 0, m_OutputBuffersFloat[m_OutputBufferIndex], m_DestinationIndexFloat, eventArgs.DataFloat.Length);
                 m_DestinationIndexFloat += eventArgs.DataFloat.Length;
             }
         }
